@@ -1,7 +1,7 @@
 using Dravotra.Communs.Abstractions.Attributes;
 using Dravotra.Communs.Models.Entities;
 using Dravotra.Utilisateurs.Models.Dto.Filters;
-using Dravotra.Utilisateurs.Models.Rights.CommunsRights;
+using static Dravotra.Utilisateurs.Models.Rights.CommunsRights;
 using BlazorParameter.Commons.Interfaces;
 using Hydra.LinQ;
 using Humbaba.Authorization;
@@ -29,10 +29,10 @@ namespace Dravotra.Communs.Models.Dto.Clients
 
             return OrderField switch
             {
-                nameof(ClientGestionData.Name) => c => c.Name,
-                nameof(ClientGestionData.Description) => c => c.Details,
-                nameof(ClientGestionData.AgenceName) => c => c.Agence.NomBu,
-                nameof(ClientGestionData.Createur) => c => c.Createur,
+                nameof(GestionClientViewModel.Name) => c => c.Name,
+                nameof(GestionClientViewModel.Description) => c => c.Details,
+                nameof(GestionClientViewModel.AgenceName) => c => c.Agence.NomBu,
+                nameof(GestionClientViewModel.Createur) => c => c.Createur,
                 _ => u => u.Id
             };
         }

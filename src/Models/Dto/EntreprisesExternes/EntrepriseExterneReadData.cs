@@ -1,6 +1,6 @@
 using Dravotra.Communs.Abstractions.Attributes;
 using Dravotra.Utilisateurs.Models.Entities;
-using Dravotra.Utilisateurs.Models.Rights.CommunsRights;
+using static Dravotra.Utilisateurs.Models.Rights.CommunsRights;
 using BlazorParameter.Commons.Interfaces;
 using Nabu.Data.Querying;
 using System.Linq.Expressions;

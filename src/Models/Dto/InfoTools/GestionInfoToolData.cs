@@ -1,4 +1,5 @@
 using Dravotra.Communs.Models.Entities;
+using Dravotra.Utilisateurs.Models.Entities;
 
 using BlazorParameter.Commons.Interfaces;
 
@@ -35,7 +36,7 @@ namespace Dravotra.Communs.Models.Dto.InfoTools
         [IgnoreDataMember]
         public Expression<Func<ToolInfo, GestionInfoToolData>> Mapper => t => new GestionInfoToolData
         {
-            Tool = ((Tools)t.Tool).GetDescription(),
+            Tool = ((EDravotraTool)t.Tool).GetDescription(),
             IsActive = t.IsActive,
             BaseUri = t.BaseUri,
             EditUserUri = t.EditUserUri,

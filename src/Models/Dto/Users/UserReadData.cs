@@ -2,7 +2,6 @@ using Dravotra.Communs.Abstractions.Attributes;
 using Dravotra.Utilisateurs.Models.Rights;
 using BlazorParameter.Commons.Interfaces;
 using Nabu.Data.Querying;
-using Dravotra.Communs.Models.Dto.Ctec.Users;
 using System.Linq.Expressions;
 using System.Runtime.Serialization;
 using System.Text.Json.Serialization;

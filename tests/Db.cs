@@ -1,0 +1,85 @@
+using System.ComponentModel.DataAnnotations;
+using BlazorParameter.Commons.Interfaces;
+using Dravotra.Communs.Models;
+using Dravotra.Utilisateurs.Models;
+using Microsoft.EntityFrameworkCore;
+using Nabu.Data.Querying;
+using Npgsql;
+using Xunit;
+
+namespace Dravotra.Communs.Tests;
+
+/// <summary>A fresh test database (the configured one, suffixed _tests), built once for all tests.</summary>
+public class DbFixture
+{
+    public static readonly string Connection = new NpgsqlConnectionStringBuilder(new CommunsDbContext().ConnectionString)
+    {
+        Database = new NpgsqlConnectionStringBuilder(new CommunsDbContext().ConnectionString).Database + "_tests"
+    }.ConnectionString;
+
+    public DbFixture()
+    {
+        using var db = New();
+        db.Database.EnsureDeleted();
+        db.Database.EnsureCreated();
+    }
+
+    public static CommunsDbContext New() => new(Connection);
+
+    /// <summary>Stores the entities in a context of their own.</summary>
+    public static void Save(params object[] entities)
+    {
+        using var db = New();
+        db.AddRange(entities);
+        db.SaveChanges();
+    }
+}
+
+[CollectionDefinition("db")]
+public class DbCollection : ICollectionFixture<DbFixture>
+{
+}
+
+/// <summary>The host's chain, as the back end runs the models.</summary>
+public static class Host
+{
+    public static List<TModel> Read<TEntity, TModel>(IFilter<TEntity> filter, ISelectMapper<TEntity, TModel> model) where TEntity : class
+    {
+        using var db = DbFixture.New();
+        return db.Set<TEntity>().Apply(filter.GetSpecification()).Select(model.Mapper).ToList();
+    }
+
+    public static List<string?> Errors(IValidable model)
+    {
+        var results = new List<ValidationResult>();
+        Validator.TryValidateObject(model, new ValidationContext(model), results, true);
+        return results.Select(r => r.ErrorMessage).ToList();
+    }
+
+    public static async Task<TEntity> Create<TEntity>(ICreateModel<TEntity> model) where TEntity : class
+    {
+        if (model is IValidable validable)
+            Assert.Empty(Errors(validable));
+        var entity = await model.GetEntity();
+        DbFixture.Save(entity);
+        return entity;
+    }
+
+    public static TEntity Update<TEntity>(IUpdateModel<TEntity> model) where TEntity : class
+    {
+        using var db = DbFixture.New();
+        var entity = db.Set<TEntity>().Find(model.Id)!;
+        model.EntityUpdater(entity);
+        db.SaveChanges();
+        return entity;
+    }
+
+    public static int Delete<TEntity>(IFilter<TEntity> filter) where TEntity : class
+    {
+        using var db = DbFixture.New();
+        var rows = db.Set<TEntity>().Apply(filter.GetSpecification()).ToList();
+        db.RemoveRange(rows);
+        db.SaveChanges();
+        return rows.Count;
+    }
+}
