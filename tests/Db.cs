@@ -1,6 +1,7 @@
 using System.ComponentModel.DataAnnotations;
 using BlazorParameter.Commons.Interfaces;
 using Dravotra.Communs.Models;
+using Dravotra.Utilisateurs.Models.Entities;
 using Dravotra.Utilisateurs.Models;
 using Microsoft.EntityFrameworkCore;
 using Nabu.Data.Querying;
@@ -17,11 +18,19 @@ public class DbFixture
         Database = new NpgsqlConnectionStringBuilder(new CommunsDbContext().ConnectionString).Database + "_tests"
     }.ConnectionString;
 
+    public static readonly DateTime T0 = new(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc), T1 = T0.AddDays(1), T2 = T0.AddDays(2);
+    public static readonly Agence A = new() { NomBu = "Agence A" }, B = new() { NomBu = "Agence Dupont" };
+    public static readonly Service SA = new() { Name = "Service A", IdAgence = A.Id, Enabled = true },
+        SB = new() { Name = "Service B", IdAgence = A.Id, Enabled = false };
+    public static readonly TableauDeBord TdbA = new() { Name = "Tdb A", Code = "CA", IdAgence = A.Id, ServiceId = SA.Id, Update = T0 },
+        TdbB = new() { Name = "Tdb B", Code = "CB", IdAgence = A.Id, ServiceId = SB.Id, Update = T0 };
+
     public DbFixture()
     {
         using var db = New();
         db.Database.EnsureDeleted();
         db.Database.EnsureCreated();
+        Save(A, B, SA, SB, TdbA, TdbB);
     }
 
     public static CommunsDbContext New() => new(Connection);

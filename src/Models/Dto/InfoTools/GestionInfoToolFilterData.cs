@@ -34,7 +34,7 @@ namespace Dravotra.Communs.Models.Dto.InfoTools
 
             return OrderField switch
             {
-                nameof(ToolInfoData.Tool) => t => t.Tool.GetDescription(),
+                nameof(ToolInfoData.Tool) => t => t.Tool,
                 nameof(ToolInfoData.BaseUri) => t => t.BaseUri,
                 "AgenceName" => t => t.Agence.NomBu,
                 nameof(ToolInfoData.IsActive) => t => t.IsActive,
