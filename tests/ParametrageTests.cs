@@ -4,6 +4,8 @@ using Dravotra.Communs.Models.Dto.Poste;
 using Dravotra.Communs.Models.Dto.Services;
 using Dravotra.Communs.Models.Dto.TypeDeContrat;
 using Dravotra.Utilisateurs.Models.Entities;
+using BlazorParameter.Commons.Interfaces;
+using Nabu.Data.Models;
 using Nabu.Data.Querying;
 using Xunit;
 using static Dravotra.Communs.Tests.DbFixture;
@@ -13,6 +15,18 @@ namespace Dravotra.Communs.Tests;
 [Collection("db")]
 public class ParametrageTests
 {
+    /// <summary>Creates through the parameter model, reads it back, then edits, updates and reads it again.</summary>
+    private static async Task<(TModel Created, TModel Updated)> CreateReadUpdate<TEntity, TModel>(TModel model, Func<string, IFilter<TEntity>> byId, Action<TModel> edit)
+        where TEntity : Entity where TModel : AbstractParametrable<TEntity, TModel>, new()
+    {
+        var id = (await Host.Create<TEntity>(model)).Id;
+        TModel Read() => Host.Read(byId(id), new TModel()).Single();
+        var (created, edited) = (Read(), Read());
+        edit(edited);
+        Host.Update<TEntity>(edited);
+        return (created, Read());
+    }
+
     [Fact]
     public async Task External_companies_are_read_for_sync_and_edited_in_the_parameter_screen()
     {
@@ -23,14 +37,10 @@ public class ParametrageTests
         Assert.Equal(["Ext 2"], Read(new() { Ids = [old.Id, recent.Id], LastUpdate = T1 }));
         Assert.Null(new EntrepriseExterneFilter { Ids = [] }.GetSpecification().Criteria);
 
-        var created = await Host.Create(new EntrepriseExtParametrageModel { Name = "Ext 3", IdAgence = A.Id });
-        var read = Host.Read(new EntrepriseExterneFilter { Ids = [created.Id] }, new EntrepriseExtParametrageModel()).Single();
-        Assert.Equal(("Ext 3", A.Id), (read.Name, read.IdAgence));
-        read.Name = "Ext 4";
-        read.IdAgence = B.Id;
-        Host.Update(read);
-        read = Host.Read(new EntrepriseExterneFilter { Ids = [created.Id] }, new EntrepriseExtParametrageModel()).Single();
-        Assert.Equal(("Ext 4", A.Id), (read.Name, read.IdAgence));
+        var (created, updated) = await CreateReadUpdate(new EntrepriseExtParametrageModel { Name = "Ext 3", IdAgence = A.Id },
+            id => new EntrepriseExterneFilter { Ids = [id] }, m => (m.Name, m.IdAgence) = ("Ext 4", B.Id));
+        Assert.Equal(("Ext 3", A.Id), (created.Name, created.IdAgence));
+        Assert.Equal(("Ext 4", A.Id), (updated.Name, updated.IdAgence));
     }
 
     [Fact]
@@ -45,14 +55,10 @@ public class ParametrageTests
         Assert.Equal(["Poste 1"], Read(new() { IdAgence = agence.Id, Ids = [old.Id] }));
         Assert.Equal(agence.Id, Host.Read(new PosteFilter { Ids = [old.Id] }, new PosteReadData()).Single().AgenceId);
 
-        var created = await Host.Create(new PosteParametrageModel { Name = "Poste 4", IdAgence = agence.Id });
-        var read = Host.Read(new PosteFilter { Ids = [created.Id] }, new PosteParametrageModel()).Single();
-        Assert.Equal(("Poste 4", agence.Id), (read.Name, read.IdAgence));
-        read.Name = "Poste 5";
-        read.IdAgence = A.Id;
-        Host.Update(read);
-        read = Host.Read(new PosteFilter { Ids = [created.Id] }, new PosteParametrageModel()).Single();
-        Assert.Equal(("Poste 5", agence.Id), (read.Name, read.IdAgence));
+        var (created, updated) = await CreateReadUpdate(new PosteParametrageModel { Name = "Poste 4", IdAgence = agence.Id },
+            id => new PosteFilter { Ids = [id] }, m => (m.Name, m.IdAgence) = ("Poste 5", A.Id));
+        Assert.Equal(("Poste 4", agence.Id), (created.Name, created.IdAgence));
+        Assert.Equal(("Poste 5", agence.Id), (updated.Name, updated.IdAgence));
     }
 
     [Fact]
@@ -68,15 +74,10 @@ public class ParametrageTests
         var data = Host.Read(new TypeContratFilter { Ids = [old.Id] }, new TypeContratReadData()).Single();
         Assert.Equal(("#fff", agence.Id), (data.TagColorRGB, data.AgenceId));
 
-        var created = await Host.Create(new TypeContratParametrageModel { Name = "Intérim", IdAgence = agence.Id });
-        var read = Host.Read(new TypeContratFilter { Ids = [created.Id] }, new TypeContratParametrageModel()).Single();
-        Assert.Equal(("Intérim", "#000", agence.Id), (read.Name, read.TagColorRGB, read.IdAgence));
-        read.Name = "Stage";
-        read.TagColorRGB = "#123";
-        read.IdAgence = A.Id;
-        Host.Update(read);
-        read = Host.Read(new TypeContratFilter { Ids = [created.Id] }, new TypeContratParametrageModel()).Single();
-        Assert.Equal(("Stage", "#123", agence.Id), (read.Name, read.TagColorRGB, read.IdAgence));
+        var (created, updated) = await CreateReadUpdate(new TypeContratParametrageModel { Name = "Intérim", IdAgence = agence.Id },
+            id => new TypeContratFilter { Ids = [id] }, m => (m.Name, m.TagColorRGB, m.IdAgence) = ("Stage", "#123", A.Id));
+        Assert.Equal(("Intérim", "#000", agence.Id), (created.Name, created.TagColorRGB, created.IdAgence));
+        Assert.Equal(("Stage", "#123", agence.Id), (updated.Name, updated.TagColorRGB, updated.IdAgence));
     }
 
     [Fact]

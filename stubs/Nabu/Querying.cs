@@ -31,7 +31,6 @@ public class Specification<T> where T : class
 
     public OrderedSpecification<T> OrderBy<TKey>(Expression<Func<T, TKey>> key, bool descending)
     {
-        Orderings.Clear();
         Orderings.Add(q => descending ? q.OrderByDescending(key) : q.OrderBy(key));
         return new OrderedSpecification<T>(this);
     }
