@@ -13,10 +13,13 @@ namespace Dravotra.Communs.Tests;
 /// <summary>A fresh test database (the configured one, suffixed _tests), built once for all tests.</summary>
 public class DbFixture
 {
-    public static readonly string Connection = new NpgsqlConnectionStringBuilder(new CommunsDbContext().ConnectionString)
+    public static readonly string Connection = TestConnection(new NpgsqlConnectionStringBuilder(new CommunsDbContext().ConnectionString));
+
+    private static string TestConnection(NpgsqlConnectionStringBuilder builder)
     {
-        Database = new NpgsqlConnectionStringBuilder(new CommunsDbContext().ConnectionString).Database + "_tests"
-    }.ConnectionString;
+        builder.Database += "_tests";
+        return builder.ConnectionString;
+    }
 
     public static readonly DateTime T0 = new(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc), T1 = T0.AddDays(1), T2 = T0.AddDays(2);
     public static readonly Agence A = new() { NomBu = "Agence A" }, B = new() { NomBu = "Agence Dupont" };

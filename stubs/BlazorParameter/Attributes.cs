@@ -20,11 +20,11 @@ namespace BlazorParameter.Commons.Attributes
 
     /// <summary>The property is edited in the screen, of this type, under this label.</summary>
     [AttributeUsage(AttributeTargets.Property)]
-    public class ParameterEditAttribute(EParameterType type, string label, EParameterDisplayType displayType) : Attribute
+    public class ParameterEditAttribute : Attribute
     {
-        public EParameterType Type { get; } = type;
-        public string Label { get; } = label;
-        public EParameterDisplayType DisplayType { get; } = displayType;
+        public ParameterEditAttribute(EParameterType type, string label, EParameterDisplayType displayType)
+        {
+        }
     }
 
     /// <summary>The property must be filled in the screen.</summary>
