@@ -29,7 +29,8 @@ public class ToolInfoTests
         Assert.Equal(byAgence.Order(StringComparer.Ordinal), byAgence);
 
         var grid = Host.Read(new GestionInfoToolFilterData(), new GestionInfoToolData()).Single(t => t.BaseUri == "https://c");
-        Assert.Equal(("VelteRia Planning", true, "e", "Outils", agence.Id), (grid.Tool, grid.IsActive, grid.EditUserUri, grid.AgenceName, grid.AgenceId));
+        Assert.Equal((planning.Id, "VelteRia Planning", true, "e", "Outils", agence.Id), (grid.Id, grid.Tool, grid.IsActive, grid.EditUserUri, grid.AgenceName, grid.AgenceId));
+        Assert.Equal(new[] { planning.Id, users.Id, preferences.Id }.Order(), Host.Read(new GestionInfoToolFilterData { IdAgence = agence.Id }, new GestionInfoToolData()).Select(t => t.Id).Order());
         Assert.Equal([agence.Id], grid.IResourceIdentifiers);
         Assert.Equal([agence.Id], new GestionInfoToolFilterData { IdAgence = agence.Id }.IResourceIdentifiers);
 

@@ -36,6 +36,7 @@ namespace Dravotra.Communs.Models.Dto.InfoTools
         [IgnoreDataMember]
         public Expression<Func<ToolInfo, GestionInfoToolData>> Mapper => t => new GestionInfoToolData
         {
+            Id = t.Id,
             Tool = ((EDravotraTool)t.Tool).GetDescription(),
             IsActive = t.IsActive,
             BaseUri = t.BaseUri,

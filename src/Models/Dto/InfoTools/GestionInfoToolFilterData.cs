@@ -47,8 +47,8 @@ namespace Dravotra.Communs.Models.Dto.InfoTools
             var specs = new Specification<ToolInfo>();
             specs.OrderBy(GetOrderByExpression(), IsOrderByDescending);
 
-            // No filtering criteria: every ToolInfo row matches and only the ordering applies.
-            specs.Criteria = t => true;
+            // Only the filter's agency when one is given; else every ToolInfo row matches.
+            specs.Criteria = t => string.IsNullOrEmpty(IdAgence) || t.IdAgence == IdAgence;
 
             return specs;
         }
