@@ -1,5 +1,4 @@
 using Dravotra.Communs.Models.Entities;
-using Dravotra.Utilisateurs.Models.Entities;
 
 using BlazorParameter.Commons.Interfaces;
 
@@ -37,7 +36,7 @@ namespace Dravotra.Communs.Models.Dto.InfoTools
         public Expression<Func<ToolInfo, GestionInfoToolData>> Mapper => t => new GestionInfoToolData
         {
             Id = t.Id,
-            Tool = ((EDravotraTool)t.Tool).GetDescription(),
+            Tool = t.Tool.GetDescription(),
             IsActive = t.IsActive,
             BaseUri = t.BaseUri,
             EditUserUri = t.EditUserUri,

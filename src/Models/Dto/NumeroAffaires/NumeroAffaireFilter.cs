@@ -36,14 +36,14 @@ namespace Dravotra.Communs.Models.Dto.NumeroAffaires
             {
                 // A row counts as changed when either it or its dashboard was updated at or after
                 // the given time.
-                var LastUpdateCriteria = (Expression<Func<NumeroAffaire, bool>>)(s => s.Update >= LastUpdate || s.TableauDeBord.Update >= LastUpdate);
-                criteria = criteria is null ? LastUpdateCriteria : LinQUtils.CombineWithAnd(criteria, LastUpdateCriteria);
+                Expression<Func<NumeroAffaire, bool>> lastUpdateCriteria = s => s.Update >= LastUpdate || s.TableauDeBord.Update >= LastUpdate;
+                criteria = criteria is null ? lastUpdateCriteria : LinQUtils.CombineWithAnd(criteria, lastUpdateCriteria);
             }
 
             // A null or empty Ids array adds no restriction.
             if (Ids is { Length: > 0 })
             {
-                var intersectionCriteria = (Expression<Func<NumeroAffaire, bool>>)(s => Ids.Contains(s.Id));
+                Expression<Func<NumeroAffaire, bool>> intersectionCriteria = s => Ids.Contains(s.Id);
                 criteria = criteria is null ? intersectionCriteria : LinQUtils.CombineWithAnd(criteria, intersectionCriteria);
             }
 

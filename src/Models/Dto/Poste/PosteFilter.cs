@@ -23,7 +23,7 @@ namespace Dravotra.Communs.Models.Dto.Poste {
             // Filters are ANDed in order; when none is set, Criteria stays null.
             Expression<Func<Utilisateurs.Models.Entities.Poste,bool>>? criteria = null;
 			if (IdAgence != null) {
-				criteria = (Utilisateurs.Models.Entities.Poste s) => s.IdAgence == IdAgence;
+				criteria = s => s.IdAgence == IdAgence;
 			}
 			if (LastUpdate.HasValue) {
 				Expression<Func<Utilisateurs.Models.Entities.Poste,bool>> specLastUpdate = s => s.Update >= LastUpdate;
