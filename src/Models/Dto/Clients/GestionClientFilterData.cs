@@ -66,11 +66,11 @@ namespace Dravotra.Communs.Models.Dto.Clients
             {
                 // Keyword is lowercased and trimmed once; each column is lowercased too, so
                 // matching ignores case, e.g. " Dupont " finds "DUPONT SA".
-                string normalizeMusticritere = Multicritere.ToLower().Trim();
-                Expression<Func<Client, bool>> multicritereCondition = c => c.Name.ToLower().Contains(normalizeMusticritere)
-                                                                        || c.Details.ToLower().Contains(normalizeMusticritere)
-                                                                        || c.Createur.ToLower().Contains(normalizeMusticritere)
-                                                                        || c.Agence.NomBu.ToLower().Contains(normalizeMusticritere);
+                string normalizeMulticritere = Multicritere.ToLower().Trim();
+                Expression<Func<Client, bool>> multicritereCondition = c => c.Name.ToLower().Contains(normalizeMulticritere)
+                                                                        || c.Details.ToLower().Contains(normalizeMulticritere)
+                                                                        || c.Createur.ToLower().Contains(normalizeMulticritere)
+                                                                        || c.Agence.NomBu.ToLower().Contains(normalizeMulticritere);
                 conditions.Add(multicritereCondition);
             }
 

@@ -36,7 +36,7 @@ namespace Dravotra.Communs.Models.Dto.InfoTools
             {
                 nameof(ToolInfoData.Tool) => t => t.Tool,
                 nameof(ToolInfoData.BaseUri) => t => t.BaseUri,
-                "AgenceName" => t => t.Agence.NomBu,
+                nameof(GestionInfoToolData.AgenceName) => t => t.Agence.NomBu,
                 nameof(ToolInfoData.IsActive) => t => t.IsActive,
                 _ => u => u.Id
             };

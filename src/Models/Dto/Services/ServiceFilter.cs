@@ -37,7 +37,7 @@ namespace Dravotra.Communs.Models.Dto.Services {
 			// Each set filter is ANDed onto the previous ones; with none set, Criteria stays null.
 			Expression<Func<Service, bool>>? criteria = null;
 			if (IdAgence != null) {
-				criteria = (Service s) => s.IdAgence == IdAgence;
+				criteria = s => s.IdAgence == IdAgence;
 			}
 			if (LastUpdate.HasValue) {
 				Expression<Func<Service,bool>> specLastUpdate = s => s.Update >= LastUpdate;
@@ -49,30 +49,30 @@ namespace Dravotra.Communs.Models.Dto.Services {
                 criteria = (criteria == null? idsCriteria : LinQUtils.CombineWithAnd(criteria, idsCriteria));
             }
 			if(Etats!=null&& Etats.Any()) {
-				Expression<Func<Service,bool>> specEtat= servie => Etats.Contains(servie.Enabled);
+				Expression<Func<Service,bool>> specEtat= service => Etats.Contains(service.Enabled);
 				criteria = criteria == null? specEtat:LinQUtils.CombineWithAnd(criteria, specEtat);
             }
-            Specification<Service> by = new Specification<Service> {
+            Specification<Service> spec = new Specification<Service> {
                 Criteria = criteria
 			};
 			// Unknown or missing field names fall through with no ordering; the chief's name sorts
 			// by Nom, then Prenom.
 			switch(OrderField) {
 				case "Name":
-					by.OrderBy(t => t.Name, IsOrderByDescending);
+					spec.OrderBy(t => t.Name, IsOrderByDescending);
 					break;
 				case "ChefServiceName":
-					by.OrderBy(t => t.ChefService.Nom, IsOrderByDescending).ThenBy(t => t.ChefService.Prenom, IsOrderByDescending);
+					spec.OrderBy(t => t.ChefService.Nom, IsOrderByDescending).ThenBy(t => t.ChefService.Prenom, IsOrderByDescending);
 					break;
 				case "MontantMaxDelegation":
-					by.OrderBy(t => t.MontantMaxDelegation, IsOrderByDescending);
+					spec.OrderBy(t => t.MontantMaxDelegation, IsOrderByDescending);
 					break;
 				case "Enabled":
-					by.OrderBy(t => t.Enabled, IsOrderByDescending);
+					spec.OrderBy(t => t.Enabled, IsOrderByDescending);
 					break;
 			}
 
-			return by;
+			return spec;
 		}
 
 		public IEnumerable<bool> Etats { get; set; } = [];

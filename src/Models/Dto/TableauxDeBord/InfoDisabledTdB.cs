@@ -18,7 +18,7 @@ public class InfoDisabledTdB
     /// <summary>
     /// Construit le message décrivant les utilisateurs qui utilisent encore le tableau de bord source
     /// </summary>
-    /// <returns>Le message décrivant les utilisateurs qui seront affectés par la désactivatio du tableau de bord source</returns>
+    /// <returns>Le message décrivant les utilisateurs qui seront affectés par la désactivation du tableau de bord source</returns>
     public string BuildInfoMsg()
     {
         StringBuilder sb = new();
